@@ -439,6 +439,7 @@ public class GameData : MonoBehaviour
             specialHeart.Play();
         }
         CloudVariables.Variables[3]--;
+        alreadyUsedHeart = true;
         PlayGamesScript.Instance.SaveData();
         isGameOver = false;
         // Stops the continue countdown so it cannot open the game over screen after this revive.

@@ -152,9 +152,8 @@ public class OctopusMovement : MonoBehaviour
     {
         directionTime = 0;
         didCollide = false;
-        // Random.Range with integers excludes the upper bound, so this yields 1 to 7 and never 8;
-        // direction 8 comes only from the bounce.
-        direction = Random.Range(1,8);
+        // Random.Range with integers excludes the upper bound, so this yields 1 to 8.
+        direction = Random.Range(1,9);
     }
 
     //Movimento que possibilita a medusa ir para qualquer direção e possuir quaisquer ângulos entre as próprias direções

@@ -264,9 +264,8 @@ public class SharkMovement : MonoBehaviour
 	{
 		directionTime = 0;
 		didCollide = false;
-		// The upper bound is exclusive, so this picks 1 to 7; direction 8 (down) only comes from a
-		// collision bounce or setDirection.
-		direction = Random.Range(1, 8);
+		// The upper bound is exclusive, so this picks 1 to 8.
+		direction = Random.Range(1, 9);
 	}
 	void SwimmingMovement()
 	{

@@ -20,6 +20,7 @@ public class Spawner : MonoBehaviour
 	/// </summary>
 	private int previousRandomNumber = 30;
 	private int sharkLimits = 15;
+	private int limitRaisedAtScore;
 
 	private bool canSpawn = true;
 
@@ -199,14 +200,14 @@ public class Spawner : MonoBehaviour
 
 	private void Update()
 	{
-		// Holds every frame the score is a multiple of 50, including 0, so the limit grows
-		// continuously while the score sits there.
-		if (GameData.instance.score % 50 == 0)
+		// Rises once each time the score reaches a new multiple of 50.
+		if (GameData.instance.score % 50 == 0 && GameData.instance.score != limitRaisedAtScore)
 		{
 			sharkLimits += 5;
+			limitRaisedAtScore = GameData.instance.score;
 		}
 
-		if(GameData.instance.totalSharks >= sharkLimits)
+		if(GameData.instance.sharkAmount >= sharkLimits)
 		{
 			canSpawn = false;
 		}
