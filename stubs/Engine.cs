@@ -279,7 +279,7 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) => Engine.timers.RemoveAll(t => t.owner == this && t.name == methodName && t.routine != null);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
-            Engine.timers.Add(new Timer { owner = this, name = methodName, due = Engine.clock + time, repeat = repeatRate, call = () => Engine.Call(this, methodName) });
+            Engine.timers.Add(new Timer { owner = this, due = Engine.clock + time, repeat = repeatRate, call = () => Engine.Call(this, methodName) });
 
         public void CancelInvoke() => Engine.timers.RemoveAll(t => t.owner == this && t.routine == null);
     }

@@ -163,11 +163,11 @@ namespace UnityEngine
         public Bounds bounds => new Bounds(transform.position, Vector3.Scale(transform.lossyScale, size));
     }
 
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
 
-        internal virtual Bounds Box() => new Bounds(transform.position, new Vector3());
+        internal abstract Bounds Box();
     }
 
     public class BoxCollider2D : Collider2D
