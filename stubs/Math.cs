@@ -109,7 +109,7 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r, g, b, a;
+        public float r, a;
 
         public static Color red => new Color { r = 1, a = 1 };
     }

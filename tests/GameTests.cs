@@ -39,7 +39,7 @@ public class GameTests
 
         Play.Run("click PauseBtn", "wait 10");
         Assert.Equal(2, Play.Data.sharkAmount);
-        var spawner = GameObject.Find("Spawner").GetComponent<Spawner>();
+        var spawner = Play.Spawner;
         Assert.Equal(4f * .87f, Play.Field<float>(spawner, "timeToSpawn"), 3);
         Play.Run("wait 400");
         Assert.Equal(.5f, Play.Field<float>(spawner, "timeToSpawn"));
@@ -49,7 +49,7 @@ public class GameTests
     public void SpawnedKindDependsOnScore()
     {
         Play.Game();
-        var spawner = GameObject.Find("Spawner").GetComponent<Spawner>();
+        var spawner = Play.Spawner;
         for (int i = 0; i < 40; i++) spawner.SpawnShark();
         Assert.Empty(GameObject.FindGameObjectsWithTag("Octopus").Concat(GameObject.FindGameObjectsWithTag("Spike")));
 
@@ -234,7 +234,7 @@ public class GameTests
     public void FullPenEmptiesAndPlayGoesOn(int kind, float x, string fence)
     {
         Play.Game();
-        var sharks = Enumerable.Range(0, 50).Select(i => UnityEngine.Object.Instantiate(GameObject.Find("Spawner").GetComponent<Spawner>().shark[kind], new Vector3(x, 0, 0), Quaternion.identity)).ToList();
+        var sharks = Enumerable.Range(0, 50).Select(i => UnityEngine.Object.Instantiate(Play.Spawner.shark[kind], new Vector3(x, 0, 0), Quaternion.identity)).ToList();
         Play.Run("wait 0.1");
         Assert.Equal(50, Play.Data.score);
         Assert.True(Play.Data.isVaziandoFence);

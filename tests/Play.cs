@@ -13,7 +13,7 @@ using Xunit;
 /// <summary>Starts the program afresh in a scene, through the start's scenes, and drives it as the typed commands do.</summary>
 static class Play
 {
-    public static StringWriter Output;
+    static StringWriter Output;
 
     /// <summary>A fresh run: no saves; the stock (high score, hourglasses, sonars, hearts) is what the game finds.</summary>
     public static void Open(string scene, params int[] stock)
@@ -47,7 +47,7 @@ static class Play
     /// <summary>A creature of Spawner.shark[kind], as the spawner makes it, after its first frame.</summary>
     public static GameObject Spawn(int kind, float x, float y)
     {
-        var creature = UnityEngine.Object.Instantiate(GameObject.Find("Spawner").GetComponent<Spawner>().shark[kind], new Vector3(x, y, 0), Quaternion.identity);
+        var creature = UnityEngine.Object.Instantiate(Spawner.shark[kind], new Vector3(x, y, 0), Quaternion.identity);
         Run("wait 0.02");
         return creature;
     }
@@ -62,6 +62,7 @@ static class Play
     }
 
     public static GameData Data => GameData.instance;
+    public static Spawner Spawner => GameObject.Find("Spawner").GetComponent<Spawner>();
     public static string Scene => SceneManager.GetActiveScene().name;
     public static bool Shown(string name) => GameObject.Find(name) != null;
     public static bool Gone(GameObject creature) => !GameObject.FindGameObjectsWithTag(creature.tag).Contains(creature);
