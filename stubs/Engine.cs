@@ -26,9 +26,7 @@ namespace UnityEngine
             clock += Time.deltaTime;
             foreach (var source in Live<AudioSource>().ToList()) source.Advance(seconds);
 
-            var fresh = Live<Behaviour>().Where(b => !b.awoken).ToList();
-            foreach (var b in fresh) { b.awoken = true; Call(b, "Awake"); }
-            foreach (var b in fresh) { b.started = true; Call(b, "Start"); }
+            Wake();
 
             var colliders = Live<Collider2D>().ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
@@ -86,6 +84,15 @@ namespace UnityEngine
             loading = true;
             SceneManager.scenes[name]();
             loading = false;
+            Wake();
+        }
+
+        /// <summary>Awake, then Start, for the behaviours that have had neither.</summary>
+        static void Wake()
+        {
+            var fresh = Live<Behaviour>().Where(b => !b.awoken).ToList();
+            foreach (var b in fresh) { b.awoken = true; Call(b, "Awake"); }
+            foreach (var b in fresh) { b.started = true; Call(b, "Start"); }
         }
 
         internal static IEnumerable<T> Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>());

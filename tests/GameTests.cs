@@ -8,12 +8,17 @@ public class GameTests
     [Fact]
     public void CountdownStartsPlayAndItemButtonsFollowStock()
     {
-        Play.Open("Game", 0, 2, 0, 0);
+        // Typed in order, so the sonar press reaches the scene right after it loads.
+        Play.Open("Splash", 0, 0, 2, 0);
+        PlayGamesScript.Instance.SaveData();
+        Play.Run("click SkipInfo", "click StartBtn", "click SkipTutorial", "click sonarBTN");
         Assert.True(Play.Shown("bora3"));
-        Assert.False(Play.Enabled("sonarBTN"));
-        Assert.True(Play.Enabled("hourglassBTN"));
-        Assert.Equal("2", Play.Text("clockText"));
-        Assert.Equal("0", Play.Text("sonarText"));
+        Assert.False(Play.Shown("sonarScreen"));
+        Assert.Equal(2, PlayerPrefs.GetInt("CloudVariable2", 0));
+        Assert.True(Play.Enabled("sonarBTN"));
+        Assert.False(Play.Enabled("hourglassBTN"));
+        Assert.Equal("0", Play.Text("clockText"));
+        Assert.Equal("2", Play.Text("sonarText"));
         Play.Run("wait 3.5");
         Assert.True(Play.Shown("bora0"));
         Assert.True(Play.Sound("beginSound").isPlaying);
@@ -214,10 +219,9 @@ public class GameTests
         Assert.Equal("1", Play.Text("gameOverHighScoreText"));
         Assert.True(Play.Printed("leaderboard: LEADERBOARD_ID_PLACEHOLDER gets 1"));
 
+        Array.Clear(CloudVariables.Variables);
         Play.Run("click backToMainMenu");
         Assert.Equal("MainMenu", Play.Scene);
-        Array.Clear(CloudVariables.Variables);
-        Play.Run("wait 0.1");
         Assert.Equal(new[] { 1, 0, 1, 0 }, CloudVariables.Variables);
 
         Play.Run("click StartBtn", "click SkipTutorial", "wait 5.1");
