@@ -418,6 +418,7 @@ public class OctopusMovement : MonoBehaviour
                     Handheld.Vibrate();
                     GameData.instance.octDyeScreen.SetActive(true);
                     GameData.instance.StartCoroutine("OctDyeOff");
+                    Instantiate(GameData.instance.octSmoke[Random.Range(0, GameData.instance.octSmoke.Length)], transform.position, Quaternion.identity);
 
 
                     Destroy(this.gameObject);

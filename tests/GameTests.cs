@@ -266,7 +266,14 @@ public class GameTests
         Assert.True(Play.Gone(tapped));
         Assert.True(Play.Shown("octDyeScreen"));
         Assert.True(Play.Printed("device: vibrates"));
-        Play.Run("wait 1.9");
+        var smoke = GameObject.Find("smoke0(Clone)") ?? GameObject.Find("smoke1(Clone)");
+        Assert.Equal(tapped.transform.position.x, smoke.transform.position.x, 0.1);
+        Assert.Equal(tapped.transform.position.y, smoke.transform.position.y, 0.1);
+        Play.Run("wait 0.9");
+        Assert.True(Play.Shown(smoke.name));
+        Play.Run("wait 0.2");
+        Assert.False(Play.Shown(smoke.name));
+        Play.Run("wait 0.8");
         Assert.True(Play.Shown("octDyeScreen"));
         Play.Run("wait 0.2");
         Assert.False(Play.Shown("octDyeScreen"));
@@ -289,16 +296,5 @@ public class GameTests
         Assert.True(Play.Shown("hitScreen"));
         Play.Run("wait 0.2");
         Assert.False(Play.Shown("hitScreen"));
-    }
-
-    [Fact]
-    public void SmokeRemovesItselfAfterOneSecond()
-    {
-        Play.Game();
-        var smoke = UnityEngine.Object.Instantiate(Play.Data.octSmoke[0], new Vector3(0, 0, 0), Quaternion.identity);
-        Play.Run("wait 0.9");
-        Assert.True(Play.Shown("smoke0(Clone)"));
-        Play.Run("wait 0.2");
-        Assert.False(Play.Shown("smoke0(Clone)"));
     }
 }
