@@ -109,9 +109,7 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r, a;
-
-        public static Color red => new Color { r = 1, a = 1 };
+        public static Color red => new Color();
     }
 
     public static class Mathf

@@ -14,7 +14,7 @@ public class GameTests
         Play.Run("click SkipInfo", "click StartBtn", "click SkipTutorial", "click sonarBTN");
         Assert.True(Play.Shown("bora3"));
         Assert.False(Play.Shown("sonarScreen"));
-        Assert.Equal(2, PlayerPrefs.GetInt("CloudVariable2", 0));
+        Assert.Equal(2, Play.Saved(2));
         Assert.True(Play.Enabled("sonarBTN"));
         Assert.False(Play.Enabled("hourglassBTN"));
         Assert.Equal("0", Play.Text("clockText"));
@@ -160,9 +160,7 @@ public class GameTests
         Play.Run("click sonarBTN");
         Assert.True(Play.Shown("sonarScreen"));
         Assert.False(Play.Enabled("sonarBTN"));
-        Array.Clear(CloudVariables.Variables);
-        PlayGamesScript.Instance.LoadData();
-        Assert.Equal(1, CloudVariables.Variables[2]);
+        Assert.Equal(1, Play.Saved(2));
         Play.Run("wait 5");
         Assert.All(creatures, creature => Assert.True(Play.Gone(creature)));
         Assert.False(Play.Gone(fenced));

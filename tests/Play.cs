@@ -61,6 +61,14 @@ static class Play
         Run(FormattableString.Invariant($"move {x} {y}"), "up");
     }
 
+    /// <summary>A stock as the game loads it back from the saves.</summary>
+    public static int Saved(int index)
+    {
+        Array.Clear(CloudVariables.Variables);
+        PlayGamesScript.Instance.LoadData();
+        return CloudVariables.Variables[index];
+    }
+
     public static GameData Data => GameData.instance;
     public static Spawner Spawner => GameObject.Find("Spawner").GetComponent<Spawner>();
     public static string Scene => SceneManager.GetActiveScene().name;

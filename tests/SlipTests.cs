@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -32,9 +31,7 @@ public class SlipTests
         Play.Run("click itemBtn", "wait 0.1");
         Assert.False(Play.Shown("continueScreen"));
         Assert.True(Play.Shown("bora321Screen"));
-        Array.Clear(CloudVariables.Variables);
-        PlayGamesScript.Instance.LoadData();
-        Assert.Equal(1, CloudVariables.Variables[3]);
+        Assert.Equal(1, Play.Saved(3));
 
         Play.Run("wait 5");
         Play.Data.gameOver();
