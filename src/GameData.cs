@@ -340,10 +340,13 @@ public class GameData : MonoBehaviour
                 backgroundAudio.pitch += 0.01f;
             }
             // Recovery drains five times faster than slow motion fills it: a full 15 takes about 3
-            // scaled seconds to fall back to zero, and the button only works again once it is at
-            // or below zero.
+            // scaled seconds to fall back to zero, and the button and its count come back once it
+            // is at or below zero while stock remains.
             if(hourglassCount > 0){//A cada segundo o player fica lento reduz 5 da lentidao, fazendo com que conforme usa o item, o player vai precisar de mais tempo para ativa-lo novamente
                 hourglassCount -= Time.deltaTime * 5f;
+            }else if(!slowMotion && CloudVariables.Variables[1] > 0){
+                hourglassBTN.GetComponent<Button>().interactable = true;
+                clockText.enabled = true;
             }
         }
     }
@@ -417,6 +420,7 @@ public class GameData : MonoBehaviour
         // On the second continue, if no heart can be used, the final screen shows at once without
         // a countdown.
         if((continueScreenCount >= 1 && CloudVariables.Variables[3] <= 0) || (continueScreenCount >= 1 && alreadyUsedHeart)){
+            continueScreen.gameObject.SetActive(false);
             showGameOverScreen();
         }
         else{

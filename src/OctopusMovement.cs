@@ -326,9 +326,8 @@ public class OctopusMovement : MonoBehaviour
                     }                        
                     else if (convertedquaternion < 0.7)
                     {
-                        // Unlike the other cases, this branch leaves isRotating unchanged.
                         GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 90));
-
+                        isRotating = true;
                     }
                     else
                     {

@@ -443,6 +443,7 @@ public class SharkMovement : MonoBehaviour
 					else if (num < 0.7)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 90));
+						isRotating = true;
 					}
 					else
 					{

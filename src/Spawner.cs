@@ -121,15 +121,15 @@ public class Spawner : MonoBehaviour
 						temp = new int[6] { 0, 1, 2, 3, 4, 5 };
 						spawnPos = temp[Random.Range(0, temp.Length)];
 
-						// Both branches create the same shark[0]; on a position clash only one
-						// reroll is made, so the two can still share a spawn point.
+						// Both branches create the same shark[0]; on a position clash the reroll
+						// picks one of the other spawn points.
 						if (orangeRedeTemp == spawnPos)
 						{
 							//FAZ OUTRO PRA GARANTIR QUE NÃO PODE SER O MESMO LUGAR DA REDE
 							sharkChance = Random.Range(0, 100);
 							sharkChance += 10;
 							temp = new int[6] { 0, 1, 2, 3, 4, 5 };
-							spawnPos = temp[Random.Range(0, temp.Length)];
+							spawnPos = temp[(orangeRedeTemp + Random.Range(1, temp.Length)) % temp.Length];
 
 							Instantiate(shark[0], spawnPosition[spawnPos].transform.position, spawnPosition[spawnPos].transform.rotation);
 							GameData.instance.sharkAmount += 1;
@@ -178,7 +178,7 @@ public class Spawner : MonoBehaviour
 							sharkChance = Random.Range(0, 100);
 							sharkChance += 10;
 							temp = new int[6] { 0, 1, 2, 3, 4, 5 };
-							spawnPos = temp[Random.Range(0, temp.Length)];
+							spawnPos = temp[(orangeRedeTemp + Random.Range(1, temp.Length)) % temp.Length];
 
 							Instantiate(shark[0], spawnPosition[spawnPos].transform.position, spawnPosition[spawnPos].transform.rotation);
 							GameData.instance.sharkAmount += 1;

@@ -167,18 +167,21 @@ public class GameTests
     }
 
     [Fact]
-    public void HourglassGivesFifteenSecondsOfHalfSpeed()
+    public void HourglassGivesFifteenSecondsOfHalfSpeedThenWorksAgainWhileStockRemains()
     {
-        Play.Game(0, 1, 0, 0);
+        Play.Game(0, 2, 0, 0);
         Play.Run("click hourglassBTN", "wait 0.1");
         Assert.True(Play.Shown("clockScreen"));
         Assert.Equal(0.5f, Time.timeScale);
-        Assert.Equal(0, CloudVariables.Variables[1]);
+        Assert.Equal(1, CloudVariables.Variables[1]);
         Assert.False(Play.Enabled("hourglassBTN"));
         Play.Run("wait 14.5");
         Assert.Equal(0.5f, Time.timeScale);
         Play.Run("wait 1");
         Assert.Equal(1f, Time.timeScale);
+        Play.Run("wait 3");
+        Assert.True(Play.Enabled("hourglassBTN"));
+        Assert.True(Play.Printed("clockText: enabled"));
     }
 
     [Fact]
