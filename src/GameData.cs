@@ -397,30 +397,30 @@ public class GameData : MonoBehaviour
 
     IEnumerator ContinueScreenIE(){ //Corrotina de tela de continua.
         print("Inicio de execução da corrotina");
-        continueScreen.gameObject.SetActive(true);
+        continueScreen.SetActive(true);
 
         // From the second continue screen on, the ads button is hidden; Find returns null when it
         // is inactive, which the catch handles.
         if(continueScreenCount >= 1){
             try{
                 GameObject adsButton = GameObject.Find("adsBtn");
-                adsButton.gameObject.SetActive(false);
+                adsButton.SetActive(false);
             }catch(System.Exception ex){
                 print(ex);
             }
         }
 
         if(CloudVariables.Variables[3] <= 0 || alreadyUsedHeart){
-            GameObject revivewItemButton = GameObject.Find("itemBtn");
-            if(revivewItemButton != null){
-                revivewItemButton.gameObject.SetActive(false);
+            GameObject reviveItemButton = GameObject.Find("itemBtn");
+            if(reviveItemButton != null){
+                reviveItemButton.SetActive(false);
             }
         }
         
         // On the second continue, if no heart can be used, the final screen shows at once without
         // a countdown.
         if((continueScreenCount >= 1 && CloudVariables.Variables[3] <= 0) || (continueScreenCount >= 1 && alreadyUsedHeart)){
-            continueScreen.gameObject.SetActive(false);
+            continueScreen.SetActive(false);
             showGameOverScreen();
         }
         else{
@@ -431,7 +431,7 @@ public class GameData : MonoBehaviour
                 yield return new WaitForSeconds(1f);
                 print("Corrotina");
                 if(i < 1 && isGameOver){
-                    continueScreen.gameObject.SetActive(false);
+                    continueScreen.SetActive(false);
                     showGameOverScreen();
                 }
             }
@@ -448,7 +448,7 @@ public class GameData : MonoBehaviour
         isGameOver = false;
         // Stops the continue countdown so it cannot open the game over screen after this revive.
         StopCoroutine("ContinueScreenIE");
-        continueScreen.gameObject.SetActive(false);
+        continueScreen.SetActive(false);
         //Retirando todos os peixes da tela, e "resetando"
         GameObject[] orangeFish = GameObject.FindGameObjectsWithTag("OrangeShark"); 
         GameObject[] blueFish = GameObject.FindGameObjectsWithTag("BlueShark");
@@ -457,16 +457,16 @@ public class GameData : MonoBehaviour
         // Every shark, octopus and spike is removed and the fence indexes reset, so play restarts
         // empty with the countdown.
         for(int i = 0; i < orangeFish.Length; i++){
-                Destroy(orangeFish[i].gameObject);
+                Destroy(orangeFish[i]);
             }
         for(int i = 0; i < blueFish.Length; i++){
-            Destroy(blueFish[i].gameObject);
+            Destroy(blueFish[i]);
         }
         for(int i = 0; i < octopuses.Length; i++){
-            Destroy(octopuses[i].gameObject);
+            Destroy(octopuses[i]);
         }
         for(int i = 0; i < espinhos.Length; i++){
-            Destroy(espinhos[i].gameObject);
+            Destroy(espinhos[i]);
         }
         sharkAmount = 0;
         orangeIndex = 0;
@@ -481,24 +481,23 @@ public class GameData : MonoBehaviour
         }
         isGameOver = false;
         StopCoroutine("ContinueScreenIE");
-        continueScreen.gameObject.SetActive(false);
+        continueScreen.SetActive(false);
         GameObject[] orangeFish = GameObject.FindGameObjectsWithTag("OrangeShark"); 
         GameObject[] blueFish = GameObject.FindGameObjectsWithTag("BlueShark");
         GameObject[] octopuses = GameObject.FindGameObjectsWithTag("Octopus");
         GameObject[] espinhos = GameObject.FindGameObjectsWithTag("Spike");
         for(int i = 0; i < orangeFish.Length; i++){
-                Destroy(orangeFish[i].gameObject);
+                Destroy(orangeFish[i]);
             }
         for(int i = 0; i < blueFish.Length; i++){
-            Destroy(blueFish[i].gameObject);
+            Destroy(blueFish[i]);
         }
         for(int i = 0; i < octopuses.Length; i++){
-            Destroy(octopuses[i].gameObject);
+            Destroy(octopuses[i]);
         }
         for(int i = 0; i < espinhos.Length; i++){
-            Destroy(espinhos[i].gameObject);
+            Destroy(espinhos[i]);
         }
-        sharkAmount = 0;
         sharkAmount = 0;
         orangeIndex = 0;
         blueIndex = 0;
@@ -511,7 +510,7 @@ public class GameData : MonoBehaviour
 
     private void showGameOverScreen(){
         
-        gameOverScreen.gameObject.SetActive(true);
+        gameOverScreen.SetActive(true);
         gameOverScoreText.text = score.ToString();
         // The leaderboard is sent only when the score beats the stored high score; the save runs
         // in either case.

@@ -27,7 +27,7 @@ public class SplashScreen : MonoBehaviour {
 	IEnumerator SplashScreenCoroutine()
 	{
 		yield return new WaitForSeconds(5);
-		intro.gameObject.SetActive(true);
+		intro.SetActive(true);
 		if (LogoS.isPlaying)
 		{
 			LogoS.Stop();
