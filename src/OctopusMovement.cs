@@ -30,7 +30,7 @@ public class OctopusMovement : MonoBehaviour
     bool pickedUp;
     bool girando;
 
-    float directionTime2;
+    float timeSinceCollision;
     float timeToRotate;
     float startRotateTime;
     float raycastRange;
@@ -71,7 +71,7 @@ public class OctopusMovement : MonoBehaviour
         startRotateTime = GameData.instance.sharkTimeToRotate;
         didCollide = false;
         collided = 1;
-        directionTime2 = 0;
+        timeSinceCollision = 0;
         direction = 1;//  Será mudado vinda do raycast
         SwimmingMovement();
     }
@@ -107,7 +107,7 @@ public class OctopusMovement : MonoBehaviour
                 }
                 else
                 {
-                    directionTime2 = 0;
+                    timeSinceCollision = 0;
                     didCollide = true;
                     // Bounces off the limit by picking an opposite direction: 1 and 8 (up and
                     // down) swap, as do 3 and 6 (right and left); the diagonals turn through 2, 4,
@@ -165,13 +165,13 @@ public class OctopusMovement : MonoBehaviour
         if (!goingAway)
         {
             directionTime += Time.deltaTime;
-            directionTime2 += Time.deltaTime;
+            timeSinceCollision += Time.deltaTime;
         }
 
         Raycasting();
 
         // didCollide is cleared 0.2 seconds after a bounce.
-        if (directionTime2 > 0.2)
+        if (timeSinceCollision > 0.2)
         {
             didCollide = false;
         }
@@ -401,9 +401,6 @@ public class OctopusMovement : MonoBehaviour
             //pega a posição do mouse
             Vector2 mousePos = GameData.instance.dragger.transform.position;
 
-            //setar o animator
-            Animator anim = gameObject.GetComponent<Animator>();
-
             //pegar o sprite da medusa
             SpriteRenderer medusaSprite = gameObject.GetComponent<SpriteRenderer>();
 
@@ -548,8 +545,6 @@ public class OctopusMovement : MonoBehaviour
                 if (timeToRotate > startRotateTime && timeToRotate <= startRotateTime + 5 && !insideFence && !girando)
                 {
                     goingAway = true;
-
-                    Animator anim = gameObject.GetComponent<Animator>();
                 }
                 if (isSwimming)
                 {

@@ -24,7 +24,7 @@ public class SharkMovement : MonoBehaviour
 
 	private float rotationSpeed = 10f;
 	private float sharkSpeed = 2f;
-	private float directionTime2;
+	private float timeSinceCollision;
 	private float timeToRotate;
 	private float startRotateTime;
 	private float raycastRange;
@@ -80,7 +80,7 @@ public class SharkMovement : MonoBehaviour
 		didCollide = false;
 		// Multiplies every movement step; setting it to 0 freezes the shark in place.
 		collided = 1;
-		directionTime2 = 0;
+		timeSinceCollision = 0;
 
 		direction = 1;
 	}
@@ -116,7 +116,7 @@ public class SharkMovement : MonoBehaviour
 		{
 			if (goingAway == false)
 			{
-				directionTime2 = 0;
+				timeSinceCollision = 0;
 				didCollide = true;
 				// Directions 1, 3, 6 and 8 mirror through 9 - d: up becomes down (1 to 8), right
 				// becomes left (3 to 6). Diagonals instead rotate 2 to 4 to 7 to 5 to 2.
@@ -271,17 +271,17 @@ public class SharkMovement : MonoBehaviour
 	{
 		// Quaternion z component, not an angle; rounded to one decimal it serves only as a rough
 		// heading check before snapping rotation.
-		var num = System.Math.Round(GetComponent<Transform>().rotation.z, 1);
+		var convertedquaternion = System.Math.Round(GetComponent<Transform>().rotation.z, 1);
 		if (goingAway != true)
 		{
 			directionTime += Time.deltaTime;
-			directionTime2 += Time.deltaTime;
+			timeSinceCollision += Time.deltaTime;
 		}
 
 		Raycasting();
 
 		// Collision flag holds for 0.2 s after the last bounce.
-		if (directionTime2 > 0.2)
+		if (timeSinceCollision > 0.2)
 		{
 			didCollide = false;
 		}
@@ -302,12 +302,12 @@ public class SharkMovement : MonoBehaviour
 				if (noRepeatDirection != 1)
 				{
 					GetComponent<Transform>().position += Vector3.up * sharkSpeed * Time.deltaTime * collided;
-					if (num > 0)
+					if (convertedquaternion > 0)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 0));
 						isRotating = true;
 					}
-					else if (num < 0)
+					else if (convertedquaternion < 0)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 0));
 						isRotating = true;
@@ -329,12 +329,12 @@ public class SharkMovement : MonoBehaviour
 				{
 					GetComponent<Transform>().position += Vector3.up * sharkSpeed * Time.deltaTime * collided;
 					GetComponent<Transform>().position += Vector3.right * sharkSpeed * Time.deltaTime * collided;
-					if (num > -0.5)
+					if (convertedquaternion > -0.5)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, -45));
 						isRotating = true;
 					}
-					else if (num < -0.5)
+					else if (convertedquaternion < -0.5)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, -45));
 						isRotating = true;
@@ -355,12 +355,12 @@ public class SharkMovement : MonoBehaviour
 				if (noRepeatDirection != 3)
 				{
 					GetComponent<Transform>().position += Vector3.right * sharkSpeed * Time.deltaTime * collided;
-					if (num > -0.7)
+					if (convertedquaternion > -0.7)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, -90));
 						isRotating = true;
 					}
-					else if (num < -0.7)
+					else if (convertedquaternion < -0.7)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, -90));
 						isRotating = true;
@@ -382,12 +382,12 @@ public class SharkMovement : MonoBehaviour
 				{
 					GetComponent<Transform>().position += Vector3.down * sharkSpeed * Time.deltaTime * collided;
 					GetComponent<Transform>().position += Vector3.right * sharkSpeed * Time.deltaTime * collided;
-					if (num > -0.9)
+					if (convertedquaternion > -0.9)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, -120));
 						isRotating = true;
 					}
-					else if (num < -0.9)
+					else if (convertedquaternion < -0.9)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, -120));
 						isRotating = true;
@@ -409,12 +409,12 @@ public class SharkMovement : MonoBehaviour
 				{
 					GetComponent<Transform>().position += Vector3.up * sharkSpeed * Time.deltaTime * collided;
 					GetComponent<Transform>().position += Vector3.left * sharkSpeed * Time.deltaTime * collided;
-					if (num > 0.5)
+					if (convertedquaternion > 0.5)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 45));
 						isRotating = true;
 					}
-					else if (num < 0.5)
+					else if (convertedquaternion < 0.5)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 45));
 						isRotating = true;
@@ -435,12 +435,12 @@ public class SharkMovement : MonoBehaviour
 				if (noRepeatDirection != 6)
 				{
 					GetComponent<Transform>().position += Vector3.left * sharkSpeed * Time.deltaTime * collided;
-					if (num > 0.7)
+					if (convertedquaternion > 0.7)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 90));
 						isRotating = true;
 					}
-					else if (num < 0.7)
+					else if (convertedquaternion < 0.7)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 90));
 						isRotating = true;
@@ -463,12 +463,12 @@ public class SharkMovement : MonoBehaviour
 				{
 					GetComponent<Transform>().position += Vector3.down * sharkSpeed * Time.deltaTime * collided;
 					GetComponent<Transform>().position += Vector3.left * sharkSpeed * Time.deltaTime * collided;
-					if (num > 0.9)
+					if (convertedquaternion > 0.9)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 120));
 						isRotating = true;
 					}
-					else if (num < 0.9)
+					else if (convertedquaternion < 0.9)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 120));
 						isRotating = true;
@@ -489,12 +489,12 @@ public class SharkMovement : MonoBehaviour
 				if (noRepeatDirection != 8)
 				{
 					GetComponent<Transform>().position += Vector3.down * sharkSpeed * Time.deltaTime * collided;
-					if (num > 1)
+					if (convertedquaternion > 1)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 180));
 						isRotating = true;
 					}
-					else if (num < 1)
+					else if (convertedquaternion < 1)
 					{
 						GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 180));
 						isRotating = true;
@@ -522,10 +522,8 @@ public class SharkMovement : MonoBehaviour
 		{
 			Vector2 cursorPosition = GameData.instance.dragger.transform.position;
 
-			Animator sharkAnimDrag = gameObject.GetComponent<Animator>();
-
-			bool flag = GetComponent<SpriteRenderer>().bounds.Contains(cursorPosition);
-			if (flag || pickedUp == true)
+			bool cursorOnShark = GetComponent<SpriteRenderer>().bounds.Contains(cursorPosition);
+			if (cursorOnShark || pickedUp == true)
 			{
 
 				if (Input.GetMouseButtonDown(0) && insideFence == false && gameOver == false)
@@ -589,7 +587,7 @@ public class SharkMovement : MonoBehaviour
 	/// </summary>
 	public void GoAway()
 	{
-		var num = System.Math.Round(GetComponent<Transform>().rotation.z, 1);
+		var convertedquaternion = System.Math.Round(GetComponent<Transform>().rotation.z, 1);
 
 		// While a fence is being emptied no raycast runs, so fenced sharks are not destroyed on
 		// hitting a limit.
@@ -602,12 +600,12 @@ public class SharkMovement : MonoBehaviour
 		if (direction == 1)
 		{
 			GetComponent<Transform>().position += Vector3.up * sharkSpeed * Time.deltaTime * collided;
-			if (num > 0)
+			if (convertedquaternion > 0)
 			{
 				GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 0));
 				isRotating = true;
 			}
-			else if (num < 0)
+			else if (convertedquaternion < 0)
 			{
 				GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 0));
 				isRotating = true;
@@ -621,12 +619,12 @@ public class SharkMovement : MonoBehaviour
 		else if (direction == 2)
 		{
 			GetComponent<Transform>().position += Vector3.down * sharkSpeed * Time.deltaTime * collided;
-			if (num > 1)
+			if (convertedquaternion > 1)
 			{
 				GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 180));
 				isRotating = true;
 			}
-			else if (num < 1)
+			else if (convertedquaternion < 1)
 			{
 				GetComponent<Transform>().rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, 180));
 				isRotating = true;
@@ -745,8 +743,8 @@ public class SharkMovement : MonoBehaviour
 				if (timeToRotate > startRotateTime && timeToRotate <= startRotateTime + 5 && insideFence == false && girando == false && pickedUp == false)
 				{
 					girando = true;
-					Animator sharkAnimBird = gameObject.GetComponent<Animator>();
-					sharkAnimBird.SetTrigger("timeUp");
+					Animator sharkAnim = gameObject.GetComponent<Animator>();
+					sharkAnim.SetTrigger("timeUp");
 				}
 
 				if (girando == true && pickedUp == false && insideFence == false)
@@ -758,8 +756,8 @@ public class SharkMovement : MonoBehaviour
 				else if (girando == true && pickedUp == true)
 				{
 					giroHighlight.SetActive(false);
-					Animator sharkAnimBirdo = gameObject.GetComponent<Animator>();
-					sharkAnimBirdo.SetTrigger("backToSwim");
+					Animator sharkAnim = gameObject.GetComponent<Animator>();
+					sharkAnim.SetTrigger("backToSwim");
 					girando = false;
 				}
 
@@ -773,8 +771,8 @@ public class SharkMovement : MonoBehaviour
 					gameOverHighlight.SetActive(true);
 					Destroy(GetComponent<Collider2D>());
 					GameData.instance.sharkAmount--;
-					Animator sharkAnimDo = gameObject.GetComponent<Animator>();
-					sharkAnimDo.SetTrigger("gameOver");
+					Animator sharkAnim = gameObject.GetComponent<Animator>();
+					sharkAnim.SetTrigger("gameOver");
 					GameData.instance.gamePaused = true;
 					Handheld.Vibrate();
 					StartCoroutine("ClearShark");
