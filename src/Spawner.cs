@@ -39,19 +39,18 @@ public class Spawner : MonoBehaviour
 			if (GameData.instance.isGameOver == false && GameData.instance.gamePaused == false && GameData.instance.isVaziandoFence == false)
 			{
 				int orangeRedeTemp;
-				int[] temp = new int[2] { 0, 1 };
+				int[] temp;
 
 				int sharkChance;
 				// Whenever the last roll was below 30 the next is forced to 50, so two low-roll
 				// spawns never happen in a row.
 				if (previousRandomNumber >= 30)
 				{
-					sharkChance = UnityEngine.Random.Range(0, 100);
+					sharkChance = Random.Range(0, 100);
 				}
 				else
 				{
 					sharkChance = 50;
-					previousRandomNumber = sharkChance;
 				}
 
 				previousRandomNumber = sharkChance;
@@ -59,8 +58,8 @@ public class Spawner : MonoBehaviour
 				temp = new int[6] { 0, 1, 2, 3, 4, 5 };
 				int spawnPos = temp[Random.Range(0, temp.Length)];
 				// Random.Range with ints excludes the maximum, so x is -4 to 3 and y is -2 to 1.
-				int BirdGoAway1 = Random.Range(-4, 4);
-				int BirdGoAway2 = Random.Range(-2, 2);
+				int birdPositionX = Random.Range(-4, 4);
+				int birdPositionY = Random.Range(-2, 2);
 				orangeRedeTemp = spawnPos;
 
 				// Rolls 0 to 15 spawn the shark[4] type only from score 10; below that the method
@@ -70,7 +69,7 @@ public class Spawner : MonoBehaviour
 					if (GameData.instance.score >= 10)
 					{
 						//PASSARO
-						Instantiate(shark[4], new Vector3(BirdGoAway1, BirdGoAway2, 0), Quaternion.identity);
+						Instantiate(shark[4], new Vector3(birdPositionX, birdPositionY, 0), Quaternion.identity);
 						GameData.instance.sharkAmount += 1;
 					}
 					else
